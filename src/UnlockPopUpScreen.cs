@@ -44,7 +44,7 @@ public class UnlockPopUpScreen : MonoBehaviour
     /// <summary>
     /// Only the argument matching type is read, so the other one may be null.
     /// </summary>
-    public void TriggerPopUp(UnlockType type, Customer customer, RecipeConfig recipe)
+    public void TriggerPopUp(UnlockType type, Customer customer, RecipeConfig recipe = null)
     {
         switch (type)
         {
