@@ -41,6 +41,7 @@ public partial class Shop
         m_Customers = new[] { MakeCustomer("Witch"), MakeCustomer("Knight"), MakeCustomer("Fairy") };
 
         m_LoadingScreen = Prefab("LoadingScreen");
+        m_LoadingScreen.SetActive(false);
         Add<LoadingScreen>(m_LoadingScreen, "m_Slider", Add<Slider>(Make("Slider", m_LoadingScreen)), "m_SliderText", Add<Text>(Make("Text", m_LoadingScreen)));
         m_Slot = Prefab("Slot");
         Add<InventoryItem>(m_Slot, "m_Icon", Add<Image>(Make("Icon", m_Slot)));

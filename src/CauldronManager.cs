@@ -83,6 +83,8 @@ public class CauldronManager : MonoBehaviour
         m_EndGoalIngredients = recipe.Ingredients;
         m_CurrentRecipe = recipe;
         m_AddedIngredients.Clear();
+        // Only the white base stays, so the new order's foam mixes its own ingredients alone.
+        m_CurrentColors = m_CurrentColors.Take(1).ToList();
     }
 
     public void EvaluateScore()
@@ -179,10 +181,10 @@ public class CauldronManager : MonoBehaviour
         }
         else
         {
-            // Integer division, so any score between 0 and the full score gives 0 here and the
-            // recipe colour is unchanged.
-            int reduceColour = (int)score / (m_EndGoalIngredients.Count * 10);
-            resultColour = new Color(m_CurrentRecipe.RecipeColor.r - (10 * reduceColour), m_CurrentRecipe.RecipeColor.g - (10 * reduceColour), m_CurrentRecipe.RecipeColor.b - (10 * reduceColour), m_CurrentRecipe.RecipeColor.a);
+            // The recipe colour is darkened by the share of the full score reached: 20 of 30 keeps
+            // two thirds of each channel.
+            float reduceColour = score / (m_EndGoalIngredients.Count * 10f);
+            resultColour = new Color(m_CurrentRecipe.RecipeColor.r * reduceColour, m_CurrentRecipe.RecipeColor.g * reduceColour, m_CurrentRecipe.RecipeColor.b * reduceColour, m_CurrentRecipe.RecipeColor.a);
         }
 
         return resultColour;

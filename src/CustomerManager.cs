@@ -153,7 +153,8 @@ public class CustomerManager : MonoBehaviour
 
     private void UpdateLastCustomer()
     {
-        Destroy(m_PreviousCustomer);
+        if (m_PreviousCustomer != null)
+            Destroy(m_PreviousCustomer.gameObject);
         m_CurrentCustomer.SetPosition(ePosition.Right, true);
 
         StartCoroutine(ShowResults());

@@ -57,7 +57,8 @@ public class Ingredient : MonoBehaviour
             if (IsDragging)
             {
                 m_MovementDestination = null;
-                
+                StopAllCoroutines();
+                m_bMoveBackToPosition = false;
             }
             else
             {

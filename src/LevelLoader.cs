@@ -19,8 +19,8 @@ public class LevelLoader : MonoBehaviour
         GameObject loadingScreen = Instantiate(m_LoadingScreen, m_LoadingScreen.transform.position, Quaternion.identity);
         m_loadingScreenRef = loadingScreen.GetComponent<LoadingScreen>();
         AsyncOperation operation = SceneManager.LoadSceneAsync(sceneIndex);
-        // This activates the prefab asset, not the spawned copy.
-        m_LoadingScreen.SetActive(true);
+        // The copy is shown even when the prefab is saved inactive; the prefab asset stays as it is.
+        loadingScreen.SetActive(true);
 
         while (!operation.isDone)
         {

@@ -165,6 +165,7 @@ public class JobTests : Play
         Assert.Contains("Cauldron/Foam sprite Foam (1, 1, 1, 1)", shown);
         Assert.True(GameManager.IsGameActive);
         Assert.DoesNotContain("sound: stir", Run("wait 2.2", "down 847 691", "up"));
+        Assert.Contains("Cauldron/Foam sprite Foam (0.6, 0.65, 0.95, 1)", Run("wait 0.6") + Drop(2) + Run("show"));
     }
 
     [Fact]

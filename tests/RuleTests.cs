@@ -29,9 +29,10 @@ public class RuleTests : Play
     {
         EnterLevel(1);
         Color recipe = shop.Recipes[0].RecipeColor;
+        Color Dim(float share) => new Color(recipe.r * share, recipe.g * share, recipe.b * share, recipe.a);
         Assert.Equal((30f, recipe), Potion(Lavender, Milk, SleepyStar));
-        Assert.Equal((27f, recipe), Potion(Lavender, Lavender, Milk, SleepyStar));
-        Assert.Equal((14f, recipe), Potion(Lavender, Milk, RedChili));
+        Assert.Equal((27f, Dim(27f / 30)), Potion(Lavender, Lavender, Milk, SleepyStar));
+        Assert.Equal((14f, Dim(14f / 30)), Potion(Lavender, Milk, RedChili));
         Assert.Equal((-12f, Color.black), Potion(RedChili, Honey));
         Assert.Equal((0f, Color.white), Potion());
     }

@@ -100,6 +100,7 @@ namespace UnityEngine
 
         // Runs to the first yield at once; the rest runs in later frames.
         public void StartCoroutine(IEnumerator routine) => Engine.Run(this, routine);
+        public void StopAllCoroutines() => Engine.Stop(this);
 
         public static void print(object message) => Debug.Log(message);
     }
