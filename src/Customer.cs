@@ -46,8 +46,8 @@ public class Customer : MonoBehaviour
     public void SetPosition(ePosition position, bool Move = true)
     {
         Sprite sprite = m_spriteRenderer.sprite;
-        float spriteWidth = Screen.width / 2f - sprite.bounds.size.x / 2f;
-        float spriteHeight = Screen.height / 2f -sprite.bounds.size.y / 2f;
+        float centreX = Screen.width / 2f - sprite.bounds.size.x / 2f;
+        float centreY = Screen.height / 2f -sprite.bounds.size.y / 2f;
         float x = 0;
 
         currentPosition = position;
@@ -55,17 +55,17 @@ public class Customer : MonoBehaviour
         switch (position)
         {
             case ePosition.Centre:
-                x = spriteWidth;
+                x = centreX;
                 break;
             case ePosition.Left:
-                x = spriteWidth - Screen.width / 2f * 2;
+                x = centreX - Screen.width / 2f * 2;
                 break;
             case ePosition.Right:
-                x = spriteWidth + Screen.width / 2f * 2;
+                x = centreX + Screen.width / 2f * 2;
                 break;
         }
 
-        Vector3 screenPosition = new Vector3(x, spriteHeight, 0);
+        Vector3 screenPosition = new Vector3(x, centreY, 0);
         Vector3 worldPosition = Camera.main.ScreenToWorldPoint(screenPosition);
         worldPosition.z = 0;
         worldPosition.y += 0.6f;

@@ -70,11 +70,11 @@ public class DragController : MonoBehaviour
 
         if (hit.collider != null)
         {
-            Ingredient gameObject = hit.transform.gameObject.GetComponent<Ingredient>();
+            Ingredient ingredient = hit.transform.gameObject.GetComponent<Ingredient>();
 
-            if (gameObject != null)
+            if (ingredient != null)
             {
-                m_LastDragged = gameObject;
+                m_LastDragged = ingredient;
                 InitDrag();
             }
         }

@@ -38,12 +38,12 @@ public class RecipeManager : MonoBehaviour
     /// <summary>
     /// The recipe asset itself is marked unlocked, and it is added to the available list only once.
     /// </summary>
-    public void UnlockRecipe(RecipeConfig m_newRecipe)
+    public void UnlockRecipe(RecipeConfig newRecipe)
     {
-        if (!m_AvailableRecipes.Contains(m_newRecipe))
+        if (!m_AvailableRecipes.Contains(newRecipe))
         {
-            m_newRecipe.IsUnlocked = true;
-            m_AvailableRecipes.Add(m_newRecipe);
+            newRecipe.IsUnlocked = true;
+            m_AvailableRecipes.Add(newRecipe);
         }
     }
 

@@ -85,15 +85,15 @@ public class UIManager : MonoBehaviour
     /// </summary>
     public bool CrossOutIngredient(Ingredient ingredient)
     {
-        eIngredient ingredientName = ingredient.GetIngredientType();
+        eIngredient ingredientType = ingredient.GetIngredientType();
 
-        if (!ItemUIMapping.ContainsKey(ingredientName)) return false;
+        if (!ItemUIMapping.ContainsKey(ingredientType)) return false;
 
-        if (ItemUIMapping[ingredientName].Count == 0) return false;
+        if (ItemUIMapping[ingredientType].Count == 0) return false;
 
-        ItemUIMapping[ingredientName][0].CrossOutItem();
+        ItemUIMapping[ingredientType][0].CrossOutItem();
 
-        ItemUIMapping[ingredientName].RemoveAt(0);
+        ItemUIMapping[ingredientType].RemoveAt(0);
         return true;
     }
 
