@@ -58,10 +58,10 @@ public class Customer : MonoBehaviour
                 x = centreX;
                 break;
             case ePosition.Left:
-                x = centreX - Screen.width / 2f * 2;
+                x = centreX - Screen.width;
                 break;
             case ePosition.Right:
-                x = centreX + Screen.width / 2f * 2;
+                x = centreX + Screen.width;
                 break;
         }
 

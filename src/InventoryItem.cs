@@ -28,7 +28,7 @@ public class InventoryItem : MonoBehaviour, IPointerDownHandler
             position.z = 2f;
 
             Vector3 worldPosition = Camera.main.ScreenToWorldPoint(position);
-            Item = Instantiate(m_ItemPrefab.gameObject, worldPosition, Quaternion.identity);
+            Item = Instantiate(m_ItemPrefab, worldPosition, Quaternion.identity);
             Item.transform.localScale = m_ItemPrefab.transform.localScale;
             Item.GetComponent<Ingredient>().IsDragging = true;
         }  

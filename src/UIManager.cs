@@ -60,7 +60,7 @@ public class UIManager : MonoBehaviour
 
         foreach (eIngredient ingredient in currentRecipe.Ingredients)
         {
-            GameObject itemUIgameobj = Instantiate(m_IngredientPrefab.gameObject, Vector3.zero, Quaternion.identity, m_RecipeList.transform);
+            GameObject itemUIgameobj = Instantiate(m_IngredientPrefab, Vector3.zero, Quaternion.identity, m_RecipeList.transform);
             IngredientUI ingredientUI = itemUIgameobj.GetComponent<IngredientUI>();
 
             // Every recipe ingredient needs an entry in the inventory's config mapping, or this
@@ -69,8 +69,7 @@ public class UIManager : MonoBehaviour
 
             if (!ItemUIMapping.ContainsKey(ingredient))
             {
-                List<IngredientUI> lst = new List<IngredientUI> { ingredientUI};
-                ItemUIMapping.Add(ingredient, lst);
+                ItemUIMapping.Add(ingredient, new List<IngredientUI> { ingredientUI });
             }
             else
             {
