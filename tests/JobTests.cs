@@ -5,8 +5,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// One test a job of the game (shared/DESIGN.md section 4), driven through the start's scenes and
-/// commands.
+/// One test a job of the game, driven through the start's scenes and commands.
 /// </summary>
 public class JobTests : Play
 {
